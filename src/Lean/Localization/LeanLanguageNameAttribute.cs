@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Lean.Localization
+{
+	/// <summary>
+	/// Marker attribute with no members; it only tags a field.
+	/// </summary>
+	public class LeanLanguageNameAttribute : PropertyAttribute
+	{
+	}
+}

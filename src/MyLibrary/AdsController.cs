@@ -80,10 +80,10 @@ namespace MyLibrary
                     consentExtra.Add("gdpr", "1");
 
                     // huawei admob
-                    AndroidJavaObject player = new AndroidJavaObject("com.google.ads.mediation.huawei.customevent.adapter.HWAdManagerHolder");
+                    AndroidJavaObject adManagerHolder = new AndroidJavaObject("com.google.ads.mediation.huawei.customevent.adapter.HWAdManagerHolder");
 
                     // set ad agreement
-                    player.CallStatic("setPersonalizedAds");
+                    adManagerHolder.CallStatic("setPersonalizedAds");
                     // mintegral
                     AndroidJavaObject mintegralConsent = new AndroidJavaObject("com.mintegral.adapter.common.MintegralPrivacySettings");
                     // Mintegral needs the Android application context, reached through the Unity
@@ -104,10 +104,10 @@ namespace MyLibrary
                     consentExtra.Add("gdpr", "1");
 
                     // huawei admob
-                    AndroidJavaObject player = new AndroidJavaObject("com.google.ads.mediation.huawei.customevent.adapter.HWAdManagerHolder");
+                    AndroidJavaObject adManagerHolder = new AndroidJavaObject("com.google.ads.mediation.huawei.customevent.adapter.HWAdManagerHolder");
 
                     // set ad agreement
-                    player.CallStatic("setNonPersolizedAds");
+                    adManagerHolder.CallStatic("setNonPersolizedAds");
 
                     AndroidJavaObject mintegralConsent = new AndroidJavaObject("com.mintegral.adapter.common.MintegralPrivacySettings");
                     AndroidJavaObject unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
@@ -122,10 +122,10 @@ namespace MyLibrary
                 // non gdpr region
 
                 // huawei admob
-                AndroidJavaObject player = new AndroidJavaObject("com.google.ads.mediation.huawei.customevent.adapter.HWAdManagerHolder");
+                AndroidJavaObject adManagerHolder = new AndroidJavaObject("com.google.ads.mediation.huawei.customevent.adapter.HWAdManagerHolder");
 
                 // set ad agreement
-                player.CallStatic("setPersonalizedAds");
+                adManagerHolder.CallStatic("setPersonalizedAds");
 
                 AndroidJavaObject mintegralConsent = new AndroidJavaObject("com.mintegral.adapter.common.MintegralPrivacySettings");
                 AndroidJavaObject unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
